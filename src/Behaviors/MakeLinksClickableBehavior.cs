@@ -88,7 +88,7 @@ namespace InProductNotifications.Behaviors
             string strCurrentRun = string.Empty;
 
             int i = 0;
-            do
+            while(i < t.Text.Length)
             {
                 strCurrentRun += t.Text[i];
 
@@ -111,7 +111,7 @@ namespace InProductNotifications.Behaviors
                 }
 
                 ++i;
-            } while(i < t.Text.Length);
+            }
 
             // This flushes whatever text follows the last link boundary.
             AddInLine(ref strCurrentRun, inlineCollection);

@@ -85,14 +85,14 @@ namespace InProductNotifications.Behaviors
          }
 
         /// <summary>
-        /// _wrapper is kept after shutting it down, so a later Startup does not create a new
-        /// wrapper.
+        /// _wrapper is dropped after shutting it down, so a later Startup creates a new wrapper.
         /// </summary>
         public void Shutdown()
         {
             if (_wrapper != null)
             {
                 _wrapper.Shutdown();               
+                _wrapper = null;
             }
         }
 
