@@ -84,6 +84,8 @@ namespace InProductNotifications.Behaviors
         {
             // Clearing first keeps a rebuild from appending after the previous message's inlines.
             inlineCollection.Clear();
+            if (t == null)
+                return;
 
             string strCurrentRun = string.Empty;
 

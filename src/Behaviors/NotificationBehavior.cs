@@ -24,6 +24,15 @@ namespace InProductNotifications.Behaviors
             AssociatedObject.Click += ButtonClick;
         }
 
+        /// <summary>
+        /// Unhooks the button and shuts the wrapper down when the behavior is removed.
+        /// </summary>
+        protected override void OnDetaching()
+        {
+            AssociatedObject.Click -= ButtonClick;
+            Shutdown();
+        }
+
         public InProductNotificationsConfig Config
         {
             get { return (InProductNotificationsConfig)GetValue(ConfigProperty); }
