@@ -67,8 +67,8 @@ namespace InProductNotifications.Behaviors
                 var textBlock = behavior.AssociatedObject;
                 if (textBlock != null)
                 {
-                    var text = e.NewValue as MessageData;
-                    ConstructInlines(behavior, textBlock.Inlines, text, behavior.LinkColor);
+                    var message = e.NewValue as MessageData;
+                    ConstructInlines(behavior, textBlock.Inlines, message, behavior.LinkColor);
                 }
             }
         }
@@ -80,21 +80,21 @@ namespace InProductNotifications.Behaviors
         /// is flushed at i=1. At i=3 the pending "cd" is replaced by a hyperlink showing link.Text,
         /// and "ef" is flushed at the end.
         /// </summary>
-        private static void ConstructInlines(MakeLinksClickableBehavior textBlock, InlineCollection inlineCollection, MessageData t, Brush linkColor)
+        private static void ConstructInlines(MakeLinksClickableBehavior behavior, InlineCollection inlineCollection, MessageData message, Brush linkColor)
         {
             // Clearing first keeps a rebuild from appending after the previous message's inlines.
             inlineCollection.Clear();
-            if (t == null)
+            if (message == null)
                 return;
 
             string strCurrentRun = string.Empty;
 
             int i = 0;
-            while(i < t.Text.Length)
+            while(i < message.Text.Length)
             {
-                strCurrentRun += t.Text[i];
+                strCurrentRun += message.Text[i];
 
-                foreach(var link in t.Links)
+                foreach(var link in message.Links)
                 {
                     // Only the first link that matches this index is handled, because of the break
                     // statements below.
@@ -104,7 +104,7 @@ namespace InProductNotifications.Behaviors
                         // pending characters are dropped and link.Text is shown in their place.
                         if(link.StartIndex <= i && link.StopIndex >= i)
                         {
-                            AddInLineHyperlink(textBlock, ref strCurrentRun, inlineCollection, link.Text, link.Url, linkColor);
+                            AddInLineHyperlink(behavior, ref strCurrentRun, inlineCollection, link.Text, link.Url, linkColor);
                             break;
                         }
                         AddInLine(ref strCurrentRun, inlineCollection);
@@ -119,7 +119,7 @@ namespace InProductNotifications.Behaviors
             AddInLine(ref strCurrentRun, inlineCollection);
         }
 
-        private static void AddInLineHyperlink(MakeLinksClickableBehavior currentRun, ref string strCurrentRun, InlineCollection inlineCollection, string strText, string strURL, Brush linkColor)
+        private static void AddInLineHyperlink(MakeLinksClickableBehavior behavior, ref string strCurrentRun, InlineCollection inlineCollection, string strText, string strURL, Brush linkColor)
         {
             var hyperLink = new Hyperlink(new Run(strText));
             hyperLink.Foreground = linkColor;
@@ -127,7 +127,7 @@ namespace InProductNotifications.Behaviors
             // over it.
             hyperLink.TextDecorations = null;
             hyperLink.NavigateUri = new Uri(strURL);
-            hyperLink.Command = currentRun.ClickCommand;
+            hyperLink.Command = behavior.ClickCommand;
             // The URL string is passed as the command parameter, so ClickCommand receives the
             // address that was clicked.
             hyperLink.CommandParameter = strURL; 
