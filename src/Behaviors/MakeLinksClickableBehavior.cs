@@ -160,9 +160,7 @@ namespace InProductNotifications.Behaviors
             if (strCurrentRun.Length <= 0)
                 return;
 
-            var currentRun = new Run(strCurrentRun);
-
-            inlineCollection.Add(currentRun);
+            inlineCollection.Add(new Run(strCurrentRun));
             strCurrentRun = string.Empty;
         }
     }
